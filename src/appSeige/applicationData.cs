@@ -20,7 +20,7 @@ namespace appSeige
         public Guid ApplicationId;
 
         [IgnoreDataMember]
-        private langMan languageManager;
+        protected langMan languageManager;
 
         public string ApplicationGuid { get { return ApplicationId.ToString(); } }
 
@@ -145,8 +145,9 @@ namespace appSeige
     [DataContract]
     public class specialApplicationData : applicationData
     {
-        public specialApplicationData(string folder)
+        public specialApplicationData(string folder, langMan langManager)
         {
+            languageManager = langManager;
             Folder f = FileSystem.GetFolder(folder);
 
             ApplicationName = folder.Substring(folder.IndexOf("\\")+1);

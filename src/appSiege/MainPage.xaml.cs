@@ -311,7 +311,7 @@ namespace appSeige
             if (list.applications.Count >= max)
             {
                 l.Sort(new appComparerBySize(SortingMethod.Desc));
-                while (l.Count >= max)
+                while (l.Count > max)
                     l.RemoveAt(l.Count - 1);
             }
 

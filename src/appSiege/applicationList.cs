@@ -76,7 +76,7 @@ namespace appSeige
                 }
             }
 
-            applications.Add(new specialApplicationData(@"My Documents\Zune"));
+            applications.Add(new specialApplicationData(@"My Documents\Zune", LanguageManager));
         }
     }
 }
