@@ -8,21 +8,9 @@ namespace appSeige
     {
         static int Main(string[] args)
         {
-            langMan langManager;
-            switch (args.Length > 0 ? args[0] : "EN")
-            {
-                case "IT":
-                    langManager = new langMan_it();
-                    break;
-
-                case "CH":
-                    langManager = new langMan_ch();
-                    break;
-
-                default:
-                    langManager = new langMan_en();
-                    break;
-            }
+            // The language as MainPage.InitLanguage picks it from its LANGUAGE setting.
+            string language = args.Length > 0 ? args[0] : "EN";
+            langMan langManager = language == "IT" ? new langMan_it() : language == "CH" ? (langMan)new langMan_ch() : new langMan_en();
 
             if (!WP7RootToolsSDK.Environment.HasRootAccess())
             {
