@@ -180,9 +180,10 @@ namespace appSeige
             ListBoxItem myItem = SecondListBox.ItemContainerGenerator.ContainerFromItem((sender as CheckBox).DataContext) as ListBoxItem;
             if (myItem != null)
             {
-                ((applicationData)myItem.Content).IsChecked = myItem.IsSelected = true;
+                myItem.IsSelected = true;
             }
-            AddAppToSelected(ref TotalDSize, ref TotalISize, ref appSel, ((applicationData)(myItem.Content)));
+            ((applicationData)(sender as CheckBox).DataContext).IsChecked = true;
+            AddAppToSelected(ref TotalDSize, ref TotalISize, ref appSel, ((applicationData)((sender as CheckBox).DataContext)));
         }
 
         private void CheckBox_Unchecked(object sender, RoutedEventArgs e)
@@ -190,9 +191,10 @@ namespace appSeige
             ListBoxItem myItem = SecondListBox.ItemContainerGenerator.ContainerFromItem((sender as CheckBox).DataContext) as ListBoxItem;
             if (myItem != null)
             {
-                ((applicationData)myItem.Content).IsChecked = myItem.IsSelected = false;
+                myItem.IsSelected = false;
             }
-            AddAppToSelected(ref TotalDSize, ref TotalISize, ref appSel, ((applicationData)(myItem.Content)));
+            ((applicationData)(sender as CheckBox).DataContext).IsChecked = false;
+            AddAppToSelected(ref TotalDSize, ref TotalISize, ref appSel, ((applicationData)((sender as CheckBox).DataContext)));
         }
 
         private void AddAppToSelected(ref long TotalDSize, ref long TotalISize, ref short appSel, applicationData appData)
@@ -306,7 +308,9 @@ namespace appSeige
             pie1.DataSource = null;
 
             var l = new List<applicationData>(list.applications.ToArray());
-            int max = Convert.ToInt32(textMaxApps.Text);
+            int max;
+            if (!int.TryParse(textMaxApps.Text, out max) || max < 0)
+                return;
 
             if (list.applications.Count >= max)
             {
