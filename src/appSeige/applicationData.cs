@@ -110,14 +110,14 @@ namespace appSeige
                 ApplicationName = ApplicationName.Substring(0, ApplicationName.IndexOf("\""));
         }
 
-        private string PathCombine(string p, string p_2)
+        private string PathCombine(string path1, string path2)
         {
-            if(p_2.StartsWith("\\"))
-                return p_2;
-            else if (p.EndsWith("\\"))
-                return p + p_2;
+            if(path2.StartsWith("\\"))
+                return path2;
+            else if (path1.EndsWith("\\"))
+                return path1 + path2;
             else
-                return p + "\\" + p_2;
+                return path1 + "\\" + path2;
         }
 
         private void LoadFolder(FileSystemEntry baseFolder, ref List<FileSystemEntry> FolderEntries, ref long size)
@@ -128,9 +128,9 @@ namespace appSeige
 
         private static void DoOneFolder(FileSystemEntry baseFolder, ref List<FileSystemEntry> FolderEntries, ref long size)
         {
-            Folder dataFolders = FileSystem.GetFolder(baseFolder.Path);
+            Folder folder = FileSystem.GetFolder(baseFolder.Path);
 
-            List<FileSystemEntry> subItems = dataFolders.GetSubItems();
+            List<FileSystemEntry> subItems = folder.GetSubItems();
 
             foreach (FileSystemEntry file in subItems)
             {

@@ -23,14 +23,14 @@ namespace appSeige
 
         private applicationData AddApplication(string entryguid)
         {
-            FileSystemEntry idata = null;
-            FileSystemEntry iapp = null;
+            FileSystemEntry install = null;
+            FileSystemEntry data = null;
 
             foreach (FileSystemEntry entry in InstallFolders)
             {
                 if (entry.Name.ToLower() == entryguid.ToLower())
                 {
-                    idata = entry;
+                    install = entry;
                 }
             }
 
@@ -38,13 +38,13 @@ namespace appSeige
             {
                 if (entry.Name.ToLower() == entryguid.ToLower())
                 {
-                    iapp = entry;
+                    data = entry;
                 }
             }
 
             try
             {
-                return new applicationData(entryguid, idata, iapp, LanguageManager);
+                return new applicationData(entryguid, install, data, LanguageManager);
             }
             catch (Exception)
             {
