@@ -151,9 +151,8 @@ namespace appSeige
             Folder f = FileSystem.GetFolder(folder);
 
             ApplicationName = folder.Substring(folder.IndexOf("\\")+1);
-            Guid id = Guid.Empty;
 
-            Init(id.ToString(),null,f);
+            Init(Guid.Empty.ToString(),null,f);
         }
     }
 }

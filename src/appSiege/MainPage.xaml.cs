@@ -123,8 +123,6 @@ namespace appSeige
                 IsolatedStorageSettings.ApplicationSettings["LANGUAGE"] = "EN";
             }
             IsolatedStorageSettings.ApplicationSettings.Save();
-            var objg = IsolatedStorageSettings.ApplicationSettings["LANGUAGE"];
-            object obj = language;
         }
 
         private void PhoneApplicationPage_Loaded(object sender, RoutedEventArgs e)
@@ -183,7 +181,7 @@ namespace appSeige
                 myItem.IsSelected = true;
             }
             ((applicationData)(sender as CheckBox).DataContext).IsChecked = true;
-            AddAppToSelected(ref TotalDSize, ref TotalISize, ref appSel, ((applicationData)((sender as CheckBox).DataContext)));
+            AddAppToSelected(ref TotalDSize, ref TotalISize, ref appSel, (applicationData)(sender as CheckBox).DataContext);
         }
 
         private void CheckBox_Unchecked(object sender, RoutedEventArgs e)
@@ -194,7 +192,7 @@ namespace appSeige
                 myItem.IsSelected = false;
             }
             ((applicationData)(sender as CheckBox).DataContext).IsChecked = false;
-            AddAppToSelected(ref TotalDSize, ref TotalISize, ref appSel, ((applicationData)((sender as CheckBox).DataContext)));
+            AddAppToSelected(ref TotalDSize, ref TotalISize, ref appSel, (applicationData)(sender as CheckBox).DataContext);
         }
 
         private void AddAppToSelected(ref long TotalDSize, ref long TotalISize, ref short appSel, applicationData appData)
@@ -307,7 +305,7 @@ namespace appSeige
 
             pie1.DataSource = null;
 
-            var l = new List<applicationData>(list.applications.ToArray());
+            var l = new List<applicationData>(list.applications);
             int max;
             if (!int.TryParse(textMaxApps.Text, out max) || max < 0)
                 return;

@@ -17,7 +17,7 @@ namespace appSiege
             int result = x.ApplicationName.CompareTo(y.ApplicationName);
 
             if (_sort == SortingMethod.Desc)
-                return result *= -1;
+                return -result;
             else return result;
 
         }
